@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using NCodeGenerate.DBSchema;
 using NCodeGenerateIDE;
+using System.Drawing.Design;
 
 namespace DynamicCodeGenerate
 {
@@ -30,23 +31,19 @@ namespace DynamicCodeGenerate
 			set{ _RemoveTablePrefix = value; }
 		}
 
-		/// <summary>
-		/// Editor attribute's second argument is normally the base editor type; here both name
-		/// TableEditor.
-		/// </summary>
-		[Editor(typeof(TableEditor), typeof(TableEditor))]
+		[Editor(typeof(TableEditor), typeof(UITypeEditor))]
 		public TableSchema SourceTable{
 			get{ return _SourceTable; }
             set{ _SourceTable = value; }
         }
 
-		[Editor(typeof(DataBaseEditor), typeof(DataBaseEditor))]
+		[Editor(typeof(DataBaseEditor), typeof(UITypeEditor))]
 		public DatabaseSchema DataBase{
 			get{ return _DataBase; }
             set{ _DataBase = value; }
         }
 
-		[Editor(typeof(FolderEditor), typeof(FolderEditor))]
+		[Editor(typeof(FolderEditor), typeof(UITypeEditor))]
         public string OutPutDir
         {
 			get{ return _OutPutDir; }

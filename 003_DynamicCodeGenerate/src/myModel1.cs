@@ -47,7 +47,7 @@ namespace DynamicCodeGenerate
         /// The Editor attribute makes the property grid open a custom table picker instead of its
         /// default editor; SourceTable stays null until one is chosen.
         /// </summary>
-        [Editor(typeof(NCodeGenerateIDE.TableEditor), typeof(NCodeGenerateIDE.TableEditor))]
+        [Editor(typeof(NCodeGenerateIDE.TableEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public TableSchema SourceTable
         {
             get
@@ -59,7 +59,7 @@ namespace DynamicCodeGenerate
                 _SourceTable = value;
             }
         }
-        [Editor(typeof(NCodeGenerateIDE.DataBaseEditor), typeof(NCodeGenerateIDE.DataBaseEditor))]
+        [Editor(typeof(NCodeGenerateIDE.DataBaseEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public DatabaseSchema DataBase
         {
             get
@@ -75,7 +75,7 @@ namespace DynamicCodeGenerate
         /// Uses a folder picker, but any string can still be assigned in code; the path is not
         /// checked here.
         /// </summary>
-        [Editor(typeof(NCodeGenerateIDE.FolderEditor), typeof(NCodeGenerateIDE.FolderEditor))]
+        [Editor(typeof(NCodeGenerateIDE.FolderEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public string OutPutDir
         {
             get
