@@ -126,8 +126,9 @@ namespace UpdateSystem
                 }
 
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                MessageBox.Show("UpdateSystem，升级失败：" + ex.Message);
                 return;
             }
             // Reached only when every move above succeeded. Any exception returns early, so the
