@@ -41,7 +41,6 @@ namespace UpdateSystem
             else
             {
                 string startfile = args[0];
-                string curexe=GetCurExe();
                 ChangeMainFile(startfile);
                 // The mutex is released only after the files are moved and the restart has been
                 // attempted.
@@ -142,8 +141,7 @@ namespace UpdateSystem
         /// <returns></returns>
         private static string GetCurExe()
         {
-            Assembly executingAssembly = Assembly.GetExecutingAssembly();
-            string strFullName = (executingAssembly).CodeBase;
+            string strFullName = Assembly.GetExecutingAssembly().CodeBase;
             int sp = strFullName.LastIndexOf("/");
             strFullName = strFullName.Substring(sp + 1);
             return strFullName;
