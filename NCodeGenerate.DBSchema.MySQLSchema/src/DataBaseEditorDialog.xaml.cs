@@ -69,7 +69,7 @@ namespace NCodeGenerate.DBSchema.MySQLSchemaProvider
             this.Close();
         }
 
-        private void button2_Click(object sender, RoutedEventArgs e)
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
             DialogResult = false;
             this.Close();
