@@ -6,7 +6,7 @@ using System.Drawing.Design;
 namespace DynamicCodeGenerate
 {
 	/// <summary>
-	/// Settings edited in a property grid; the three reference-typed schema fields start null,
+	/// Settings edited in a property grid; the two schema fields start null,
 	/// while the string fields start empty so consumers never see null until set to null.
 	/// </summary>
 	public class myModel
